@@ -169,6 +169,7 @@ public class  AdsInappManager : MonoBehaviour
     /// </summary>
     void userCompletedRewardedVideo()
     {
+        Debug.Log("Rewarded video completed: the user gets the reward");
     }
 
 #region SHOW ADS METHODS
@@ -585,6 +586,8 @@ public class  AdsInappManager : MonoBehaviour
         var request = new AdRequest.Builder()
             .Build();
         admobRewardedVideo.LoadAd(request, admobRewardedVideoId);
+        // The singleton keeps its handlers across fetches, so the old one goes before it is added.
+        admobRewardedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
         admobRewardedVideo.OnAdRewarded += HandleRewardBasedVideoRewarded;
     }
 
