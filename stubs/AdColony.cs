@@ -59,15 +59,13 @@ namespace AdColony
 
         public static void RequestInterstitialAd(string zoneId, AdOptions adOptions)
         {
-            if (fill && OnRequestInterstitial != null)
+            if (!fill)
             {
-                bool rewarded = adOptions != null && adOptions.ShowPrePopup && adOptions.ShowPostPopup;
-                OnRequestInterstitial(new InterstitialAd { ZoneId = zoneId, rewarded = rewarded });
+                OnRequestInterstitialFailedWithZone?.Invoke(zoneId);
+                return;
             }
-            else if (!fill && OnRequestInterstitialFailedWithZone != null)
-            {
-                OnRequestInterstitialFailedWithZone(zoneId);
-            }
+            bool rewarded = adOptions != null && adOptions.ShowPrePopup && adOptions.ShowPostPopup;
+            OnRequestInterstitial?.Invoke(new InterstitialAd { ZoneId = zoneId, rewarded = rewarded });
         }
 
         public static void ShowAd(InterstitialAd ad)

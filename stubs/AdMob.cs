@@ -32,14 +32,11 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition
     {
-        Top,
-        Bottom
+        Top
     }
 
     public class Reward : EventArgs
     {
-        public string Type;
-        public double Amount;
     }
 
     public class BannerView
@@ -120,7 +117,7 @@ namespace GoogleMobileAds.Api
                 Console.WriteLine("AdMob: shows rewarded video " + adUnitId);
                 if (OnAdRewarded != null)
                 {
-                    OnAdRewarded(this, new Reward { Type = "reward", Amount = 1 });
+                    OnAdRewarded(this, new Reward());
                 }
             }
         }

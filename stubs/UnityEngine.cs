@@ -456,12 +456,11 @@ namespace UnityEngine
         const float fixedDeltaTime = 0.02f;
         public Vector2 velocity;
         public bool freezeRotation;
-        public float mass = 1f;
 
-        /// <summary>A force over one physics step.</summary>
+        /// <summary>A force over one physics step, on a body of mass 1.</summary>
         public void AddForce(Vector2 force)
         {
-            velocity = velocity + force * (fixedDeltaTime / mass);
+            velocity = velocity + force * fixedDeltaTime;
         }
     }
 
