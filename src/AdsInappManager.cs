@@ -633,6 +633,11 @@ public class  AdsInappManager : MonoBehaviour
 
     public void hideBannerAd()
     {
+        // No banner was created when the purchase flag was set at start.
+        if (admobBannerView == null)
+        {
+            return;
+        }
         admobBannerView.Hide();
     }
 

@@ -49,7 +49,8 @@ public class Bird : MonoBehaviour {
     //OnCollisionEnter2D will to be called when the bird's collider hits another collider.
     void OnCollisionEnter2D(Collision2D other)
     {
-        if (other.gameObject.tag == "enemy")
+        // A game already over is not ended again by a later contact.
+        if (other.gameObject.tag == "enemy" && GameControl.instance.gameOver == false)
         {
             // Order of timed steps: the hit effect is removed at 0.6s, the interstitial at 1.5s,
             // and the game freezes at 2.5s.
@@ -68,7 +69,7 @@ public class Bird : MonoBehaviour {
         
            
         }
-        if(other.gameObject.tag=="bird")
+        if(other.gameObject.tag=="bird" && isDead == false)
         {
             // This death skips BirdDied, the game-over panel and the ad; it sets brdcheck and
             // vibrates instead.

@@ -37,9 +37,9 @@ public class ColumnPool : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Time.time counts from application start, not from this pool. The rate drops by 0.2s at
-        // 80s, then every 50s (3 → 2.8 → 2.6 …), and stops once it is no longer above 2.
-        if (Time.time > increse_time)
+        // Time.timeSinceLevelLoad counts from this scene's load, so a restart ramps up again. The
+        // rate drops by 0.2s at 80s, then every 50s (3 → 2.8 → 2.6 …), and stops once it is no longer above 2.
+        if (Time.timeSinceLevelLoad > increse_time)
         {
             if (spawnRate > 2f)
             {
@@ -61,6 +61,8 @@ public class ColumnPool : MonoBehaviour
 
             //...then set the current column to that position.
             columns[currentColumn].transform.position = new Vector2(spawnXPosition, spawnYPosition);
+            //A column that scored switched its trigger off, so it scores again once moved.
+            columns[currentColumn].GetComponent<BoxCollider2D>().enabled = true;
 
             // Round robin over the pool. With 5 columns at 3s spacing, each column is moved again
             // after 15s, so it must have scrolled off screen by then.

@@ -437,6 +437,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
+        //Engine.Reset loads the only scene and zeroes time, so both count from the load.
+        public static float timeSinceLevelLoad => time;
         public static float deltaTime { get; internal set; }
         public static float timeScale { get; set; } = 1f;
     }

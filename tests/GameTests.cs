@@ -79,6 +79,8 @@ public class GameTests
         Assert.Equal(new[] { "die", "die" }, scene.bird.GetComponent<Animator>().triggers);
         Assert.True(scene.gameControl.gameoverpanel.activeSelf);
         Assert.NotNull(GameObject.Find("HitEffect(Clone)"));
+        scene.Handle("hit enemy");
+        Assert.Single(Engine.Objects, g => g.name == "HitEffect(Clone)");
         scene.Handle("wait 0.5");
         Assert.NotNull(GameObject.Find("HitEffect(Clone)"));
         scene.Handle("wait 0.2");
@@ -86,7 +88,7 @@ public class GameTests
         scene.Handle("wait 0.7");
         Assert.DoesNotContain("AdMob: shows", Printed());
         scene.Handle("wait 0.2");
-        Assert.Contains("AdMob: shows interstitial YOUR_ADMOB_VIDEO_INTERSTITIAL_UNIT_ID", Printed());
+        Assert.Equal(1, Count(Printed(), "AdMob: shows interstitial YOUR_ADMOB_VIDEO_INTERSTITIAL_UNIT_ID"));
         scene.Handle("wait 0.8");
         Assert.Equal(1f, Time.timeScale);
         scene.Handle("wait 0.2");
@@ -123,6 +125,8 @@ public class GameTests
         scene.Handle("pass");
         Assert.Equal(2, scene.gameControl.score);
         Assert.True(columns[1].GetComponent<BoxCollider2D>().enabled);
+        scene.Handle("wait 9");
+        Assert.True(columns[0].GetComponent<BoxCollider2D>().enabled);
 
         scene.Handle("hit enemy");
         scene.Handle("pass");
@@ -254,6 +258,7 @@ public class GameTests
         PlayerPrefs.SetInt("inAppPurchased", 1);
         scene.Frame();
         scene.Handle("click showBannerAd");
+        scene.Handle("click hideBannerAd");
         Assert.DoesNotContain("banner", Printed());
     }
 
