@@ -38,7 +38,8 @@ public class ColumnPool : MonoBehaviour
     void Update()
     {
         // Time.timeSinceLevelLoad counts from this scene's load, so a restart ramps up again. The
-        // rate drops by 0.2s at 80s, then every 50s (3 → 2.8 → 2.6 …), and stops once it is no longer above 2.
+        // rate drops by 0.2s at 80s, then every 50s (3 → 2.8 → 2.6 …), and stops once it is no
+        // longer above 2.
         if (Time.timeSinceLevelLoad > increse_time)
         {
             if (spawnRate > 2f)
