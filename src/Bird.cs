@@ -101,7 +101,7 @@ public class Bird : MonoBehaviour {
 
     IEnumerator hitpref()
     {
-        GameObject tm = Instantiate(hitprefabs, transform.position, Quaternion.identity) as GameObject;
+        GameObject tm = Instantiate(hitprefabs, transform.position, Quaternion.identity);
         yield return new WaitForSeconds(0.6f);
 
         Destroy(tm);

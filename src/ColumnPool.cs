@@ -30,7 +30,7 @@ public class ColumnPool : MonoBehaviour
         {
             // Each slot gets a random prefab once, so the mix never changes during play. Columns
             // start parked off screen.
-            columns[i] = (GameObject)Instantiate(columnPrefab[Random.Range(0,columnPrefab.Length)], objectPoolPosition, Quaternion.identity);
+            columns[i] = Instantiate(columnPrefab[Random.Range(0,columnPrefab.Length)], objectPoolPosition, Quaternion.identity);
         }
     }
 
